@@ -767,7 +767,7 @@ internal static void fxi_SendTradeHistory()
 			if (Convert.ToInt32(trade.strTicketNumber) > iSequenceNumber) {
 				trade.iUserID = iUserID;
 				trade.iAccountID = iAccountID;
-				sqlCmd.CommandText = trade.MakeDatabaseEntry();
+				sqlCmd.CommandText = trade.MakeDatabaseEntry(sqlCmd);
 				fxiDebug("Transmitting Trade: " + trade.strTicketNumber);
 				fxiDebug("Trade History) Returned Result: Rows Affected = "+ sqlCmd.ExecuteNonQuery());
 			}
@@ -802,7 +802,7 @@ internal static sbyte* fxiGetAppDirectory()
 	String		path;
 	sbyte		*buffer;
 
-	path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(fxiAuthenticate)).CodeBase);
+	path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(Module1)).CodeBase);
 	path = path.Replace("file:\\", "");
 	buffer = oe(path);
 
@@ -2219,6 +2219,7 @@ internal static void fxi_AddHistory(	int orderticket,
 		mytrade.commission = commission;
 		mytrade.digits = digits;
 
+		FXILibrary.fxiTradeTable.Add(new fxiTradeInfo(mytrade));
 		FXILibrary.fxiClient.fxi_AddHistory(mytrade);
 
 	} catch (CommunicationException e2) {
@@ -2850,7 +2851,7 @@ internal static int fxi_GetNumPartialOrderClose()
 
 internal static int fxi_GetPartialOrderToClose(int index, int* ticketnumber, double* volume)
 {
-	TraderHelperBasic.MT4_PartialOrderClose	ptoclose  = null;
+	TraderHelperBasic.MT4_PartialOrderClose	ptoclose  = new TraderHelperBasic.MT4_PartialOrderClose();
 	fxiDebug("*** fxi_GetPartialOrderToClose START ***\n");
 
 	*ticketnumber = 0;

@@ -40,7 +40,7 @@ namespace AlraRa
                     if ((bool)mo.Properties["IPEnabled"].Value)
                     {
                         MAC = mo.Properties["MACAddress"].Value.ToString();
-                        GlobalFunctions.fxiDebug("MAC Address " + HowMany + ": " + MAC); 
+                        Module1.fxiDebug("MAC Address " + HowMany + ": " + MAC); 
                         // Two adapters can report the same address, so duplicates are skipped,
                         // because Hashtable.Add throws on a repeated key.
                         if ( !(macTable.Contains(MAC)) )
@@ -56,7 +56,7 @@ namespace AlraRa
             catch(SystemException ex)
             {
                 se=ex;
-                GlobalFunctions.fxiDebug("ERROR (MAC): "+ se.Message );
+                Module1.fxiDebug("ERROR (MAC): "+ se.Message );
                 throw se;
             }
             finally
