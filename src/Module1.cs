@@ -1768,7 +1768,7 @@ internal static int fxi_SymbolInformation(		double ask,
 	FXILibrary.fxiLastErrorMessage = retstr;
 
 	if (FXILibrary.fxiChannelOpen == false) {
-		FXILibrary.fxiLastErrorMessage = "fxi_SetAccountInformation - Channel Not Open";
+		FXILibrary.fxiLastErrorMessage = "fxi_SymbolInformation - Channel Not Open";
 		retval = -1;
 		return(retval);
 	}

@@ -130,9 +130,7 @@ static unsafe class MT4Host
         if (type == typeof(uint)) return ((uint)Marshal.ReadInt32(at)).ToString();
         if (type == typeof(double)) return BitConverter.Int64BitsToDouble(Marshal.ReadInt64(at)).ToString(CultureInfo.InvariantCulture);
         // A record such as MqlStr: its string.
-        object record = Marshal.PtrToStructure(at, type);
         FieldInfo text = type.GetFields().First(f => f.FieldType.IsPointer);
-        IntPtr ptr = (IntPtr)Pointer.Unbox(text.GetValue(record));
-        return "\"" + Marshal.PtrToStringAnsi(ptr) + "\"";
+        return "\"" + Marshal.PtrToStringAnsi(Marshal.ReadIntPtr(at, (int)Marshal.OffsetOf(type, text.Name))) + "\"";
     }
 }
