@@ -20,15 +20,13 @@ namespace AlraRa
         public static ArrayList fxiTradeTable = new ArrayList(32);
         public static int userIsOEM = 0;
         public static String fxiLibraryID = "5c1f4b1e-8a47-4f0e-9d3a-2b6f0c7e91d4";
-        public static String fxiLibVersion = null;
 
         /// <summary>
         /// Loads the library's version, named as the update server names its version directories.
         /// </summary>
         public static String LoadLibVersion()
         {
-            fxiLibVersion = typeof(FXILibrary).Assembly.GetName().Version.ToString();
-            return fxiLibVersion;
+            return typeof(FXILibrary).Assembly.GetName().Version.ToString();
         }
     }
 }

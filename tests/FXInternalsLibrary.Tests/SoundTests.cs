@@ -16,6 +16,7 @@ public unsafe class SoundTests
         String played = Path.Combine(home, "played.raw");
         File.WriteAllText(Path.Combine(home, ".asoundrc"),
             "pcm.!default { type file slave.pcm \"null\" file \"" + played + "\" format \"raw\" }\n");
+        String realHome = Environment.GetEnvironmentVariable("HOME");
         Environment.SetEnvironmentVariable("HOME", home);
 
         // The library plays from experts/dlls under the host's folder: the test's sound is reached from there.
@@ -35,6 +36,7 @@ public unsafe class SoundTests
         for (int i = 0; i < 50 && !(File.Exists(played) && new FileInfo(played).Length > 0); i++) {
             Thread.Sleep(100);
         }
+        Environment.SetEnvironmentVariable("HOME", realHome);
         Assert.InRange(new FileInfo(played).Length, 16000, 48000);
     }
 
