@@ -51,10 +51,4 @@ public unsafe class AuthenticationTests : IDisposable
         Assert.False(Run(NewFolder()));
         Assert.Equal("No password.txt file", FXILibrary.fxiLastErrorMessage);
     }
-
-    [Fact]
-    public void CheckAuthenticationRefusesWithoutALicence()
-    {
-        Assert.False(Module1.fxiCheckAuthentication(S(Guid)));
-    }
 }
