@@ -1,3 +1,6 @@
+// The same MT4 bar, passed by value.
+global using RatesStruct = RateInfo;
+
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -7,20 +10,6 @@ using System.Text;
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 internal struct RateInfo
-{
-	public uint ctm;
-	public double open;
-	public double low;
-	public double high;
-	public double close;
-	public double vol;
-}
-
-/// <summary>
-/// The same MT4 bar, passed by value.
-/// </summary>
-[StructLayout(LayoutKind.Sequential, Pack = 1)]
-internal struct RatesStruct
 {
 	public uint ctm;
 	public double open;
