@@ -593,6 +593,7 @@ internal static void fxi_PlaySound(sbyte* soundfile)
 	try {
 		playsound = new System.Media.SoundPlayer(snd);
 		try {
+			playsound.Load();
 			playsound.Play();
 		} finally {
 			playsound.Dispose();
@@ -803,7 +804,7 @@ internal static sbyte* fxiGetAppDirectory()
 	sbyte		*buffer;
 
 	path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(Module1)).CodeBase);
-	path = path.Replace("file:\\", "");
+	path = path.Replace("file:\\", "").Replace("file:", "");
 	buffer = oe(path);
 
 	return(buffer);

@@ -29,7 +29,7 @@ public unsafe class LibraryTests
     public void AppDirectoryIsTheLibrarysFolder()
     {
         String folder = Path.GetDirectoryName(typeof(Module1).Assembly.Location);
-        Assert.EndsWith(folder, Marshal.PtrToStringAnsi((IntPtr)Module1.fxiGetAppDirectory()));
+        Assert.Equal(folder, Marshal.PtrToStringAnsi((IntPtr)Module1.fxiGetAppDirectory()));
     }
 
     [Fact]

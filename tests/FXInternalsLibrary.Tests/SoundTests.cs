@@ -9,7 +9,7 @@ using static Support;
 public unsafe class SoundTests
 {
     [Fact]
-    public void PlaysTheSoundFileWhenSoundIsOn()
+    public void PlaysTheSoundFileWhenSoundIsOnAndLogsAMissingOne()
     {
         // ALSA's default device writes the samples it plays into a file, through a config in HOME.
         String home = NewFolder();
@@ -21,7 +21,7 @@ public unsafe class SoundTests
 
         // The library plays from experts/dlls under the host's folder: the test's sound is reached from there.
         String wav = Path.Combine(home, "alert.wav");
-        WriteWav(wav, 24000);
+        WriteWav(wav, 12000);
         int depth = System.Windows.Forms.Application.StartupPath.Split('/').Count(s => s.Length > 0) + 2;
         String relative = String.Concat(Enumerable.Repeat("../", depth)) + wav.TrimStart('/');
 
@@ -36,8 +36,14 @@ public unsafe class SoundTests
         for (int i = 0; i < 50 && !(File.Exists(played) && new FileInfo(played).Length > 0); i++) {
             Thread.Sleep(100);
         }
+        Thread.Sleep(2000);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         Environment.SetEnvironmentVariable("HOME", realHome);
-        Assert.InRange(new FileInfo(played).Length, 16000, 48000);
+        Assert.Equal(24000, new FileInfo(played).Length);
+
+        // A missing file is reported in the debug output, on the caller's thread.
+        Assert.Contains("System Message: Could not find", DebugOutput(() => Module1.fxi_PlaySound(S("missing.wav"))));
     }
 
     // Mono, 16-bit PCM at 8 kHz.
