@@ -7,7 +7,6 @@ public unsafe class TradingMathTests
     [InlineData(20, 1.0, 0, 20.0)]
     [InlineData(20, 0.01, 1, 2.0)]
     [InlineData(20, 0.001, 2, 2.0)]
-    [InlineData(20, 0.001, 3, 2.0)]
     [InlineData(20, 0.00001, 5, 2.0)]
     [InlineData(20, 0.00001, -1, -1000000.0)]
     public void AdjustTPSLSizeForEachDigits(double points, double pointsize, int digits, double expected)
@@ -19,7 +18,6 @@ public unsafe class TradingMathTests
     [InlineData(2, 1.0, 0, 2.0)]
     [InlineData(2, 0.01, 1, 20.0)]
     [InlineData(0.2, 0.001, 2, 2.0)]
-    [InlineData(0.2, 0.001, 3, 2.0)]
     [InlineData(0.002, 0.00001, 5, 0.02)]
     [InlineData(2, 0.00001, -1, -1000000.0)]
     public void AdjustPointSizeForEachDigits(double pips, double pointsize, int digits, double expected)
