@@ -1163,14 +1163,14 @@ internal static int fxi_isProcessLoaded(int iDebugMode)
 			return(-1);	// Process HAS EXITED
 		}
 
-		if (FXILibrary.fxiChannelOpen == false) {
-			fxiDebug("fxi_isProcessLoaded(CCOMM) - PROCESS IS LOADING");
-			return(0);
-		}
-
 		if (FXILibrary.fxiClientProcess.HasExited == readystate) {		
 				fxiDebug("fxi_isProcessLoaded - PROCESS HAS EXITED");
 				return(-1);	// Process HAS EXITED
+		}
+
+		if (FXILibrary.fxiChannelOpen == false) {
+			fxiDebug("fxi_isProcessLoaded(CCOMM) - PROCESS IS LOADING");
+			return(0);
 		}
 	} catch (System.ComponentModel.Win32Exception e2) {
 		fxiDebug("fxi_isProcessLoaded Error - " + e2.Message);

@@ -34,6 +34,11 @@ public unsafe class ChannelTests
         Assert.True(error < 0);
         Assert.Equal(down, FXILibrary.fxiLastErrorMessage);
         Assert.Equal(1, Module1.fxi_isChannelOpen());
+
+        // A process that ends by itself while the channel is closed has exited, not "loading".
+        Module1.fxi_StartProcess(S("/bin/true"), S(""));
+        FXILibrary.fxiClientProcess.WaitForExit();
+        Assert.Equal(-1, Module1.fxi_isProcessLoaded(0));
     }
 
     static void Refused(object expected, Func<object> call, String message)
