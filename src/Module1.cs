@@ -732,6 +732,7 @@ internal static void fxi_SendTradeHistory()
 			{
 				fxiDebug("Trade History) invalid iUserID or strAccountNumber");
 				sqlReader.Close();				
+				sqlConn.Close();				
 				return;      
 			}
 			fxiDebug("Trade History) (iAccountID) sqlReader Has Rows = " + sqlReader.HasRows);         
