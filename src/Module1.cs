@@ -1072,7 +1072,9 @@ internal static sbyte* fxi_CreateClient(int* errnum)
 			} catch (SystemException e) {
 				fxiDebug("Connect Attempt: " + i);
 				fxiDebug("Connect Error: " + e.Message);
-				FXILibrary.fxiClient.Close();
+				FXILibrary.fxiClient.Abort();
+				if (i == 2) { throw; }
+				FXILibrary.fxiClient = new FXITraderHelperServerInterfaceContractClient("TraderHelperTCPServerEndpoint", new EndpointAddress(endpointaddress));
 				continue;
 			}
 		}
