@@ -34,7 +34,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Managed string from MT4's ANSI C string.
 	/// </summary>
-	internal static String of(sbyte* str)
+	internal static String AnsiToString(sbyte* str)
 	{
 		return Marshal.PtrToStringAnsi((IntPtr)str);
 	}
@@ -42,7 +42,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Unmanaged ANSI copy of a managed string, handed back to MT4.
 	/// </summary>
-	internal static sbyte* oe(String str)
+	internal static sbyte* StringToAnsi(String str)
 	{
 		return (sbyte*)Marshal.StringToHGlobalAnsi(str);
 	}
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// Managed string from a UTF-8 encoded C string.
 	/// </summary>
-	internal static String qr(sbyte* str)
+	internal static String Utf8ToString(sbyte* str)
 	{
 		int len = 0;
 		while (str[len] != 0) {

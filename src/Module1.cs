@@ -321,17 +321,17 @@ internal static bool fxiRunAuthentication(sbyte* filepath, sbyte* accountcompany
 	IDisposable				oldlicense		= null;
 	DateTime				temptime		=   new DateTime(1970,1,1,0,0,0);
 
-	path =  of(filepath);
+	path =  AnsiToString(filepath);
 	path = path.Replace("file:\\", "");
 
-	accompany = of(accountcompany);
-	accname = of(accountname);
+	accompany = AnsiToString(accountcompany);
+	accname = AnsiToString(accountname);
 	acnumber = accountnumber;
-	indname = of(indpath);
+	indname = AnsiToString(indpath);
 	indname = indname.Replace("file:\\", "");
-	fxi_version = of(fxiversion);
-	guid = of(fxiguid);
-	fxilibpath = of(libpath);
+	fxi_version = AnsiToString(fxiversion);
+	guid = AnsiToString(fxiguid);
+	fxilibpath = AnsiToString(libpath);
 	fxilibpath = fxilibpath.Replace("file:\\", "");
 	fxilibversion = FXILibrary.LoadLibVersion();
 	fxiLibraryID = FXILibrary.fxiLibraryID;
@@ -550,7 +550,7 @@ internal static bool fxiCheckAuthentication(sbyte* fxiguid)
 	String					guid = null;
 
 	try {
-		guid = of(fxiguid);
+		guid = AnsiToString(fxiguid);
 		if (FXILibrary.fxiLicense == null) {
 			FXILibrary.fxiLicense = new fxiLicenseFile();
 			if (FXILibrary.fxiLicense == null) {
@@ -588,7 +588,7 @@ internal static void fxi_PlaySound(sbyte* soundfile)
 		return;
 	}
 
-	snd = System.Windows.Forms.Application.StartupPath + "\\experts\\dlls\\" + of(soundfile);
+	snd = System.Windows.Forms.Application.StartupPath + "\\experts\\dlls\\" + AnsiToString(soundfile);
 
 	try {
 		playsound = new System.Media.SoundPlayer(snd);
@@ -614,9 +614,9 @@ internal static int fxiCheckForUpdate(sbyte* ftpsite, sbyte* username, sbyte* pa
 	int			retval;
 	System.Collections.IEnumerator myEnum;
 
-	server = of(ftpsite);
-	user = of(username);
-	pw = of(password);
+	server = AnsiToString(ftpsite);
+	user = AnsiToString(username);
+	pw = AnsiToString(password);
 	fxiUpdateHandler	fxiupdater = null;
 
 	fxiupdater = new fxiUpdateHandler();
@@ -806,7 +806,7 @@ internal static sbyte* fxiGetAppDirectory()
 
 	path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(Module1)).CodeBase);
 	path = path.Replace("file:\\", "").Replace("file:", "");
-	buffer = oe(path);
+	buffer = StringToAnsi(path);
 
 	return(buffer);
 }
@@ -952,7 +952,7 @@ internal static double GetPrice(double high, double low, double open, double clo
 internal static String UTF8toUTF16(sbyte* input)
 {
  	String retstr;
-	retstr = qr(input);
+	retstr = Utf8ToString(input);
 	return(retstr);
 }
 
@@ -1100,7 +1100,7 @@ internal static sbyte* fxi_CreateClient(int* errnum)
 
 	fxiDebug("*** BELLAREL THB WCF Create Client END ***\n");
 
-	return (oe(retstr));
+	return (StringToAnsi(retstr));
 }	
 
 
@@ -1112,8 +1112,8 @@ internal static void fxi_StartProcess(sbyte* process, sbyte* args)
 {
 	System.Diagnostics.ProcessStartInfo myproc = null;
 	
-	myproc = new System.Diagnostics.ProcessStartInfo(of(process));
-	myproc.Arguments = of(args);
+	myproc = new System.Diagnostics.ProcessStartInfo(AnsiToString(process));
+	myproc.Arguments = AnsiToString(args);
 
 	FXILibrary.fxiClientProcess = null;
 	fxiDebug("fxi_StartProcess - " + myproc.FileName);
@@ -1280,7 +1280,7 @@ internal static sbyte* fxi_DestroyClient(int* errnum)
 		if (FXILibrary.fxiClient == null || FXILibrary.fxiChannelOpen == false ) { 
 			FXILibrary.fxiChannelOpen = false;
 			FXILibrary.fxiClient = null;
-			return(oe(retstr));
+			return(StringToAnsi(retstr));
 		}
 
 		fxiDebug("fxi_DestroyClient - Closing Channel ...");	
@@ -1302,7 +1302,7 @@ internal static sbyte* fxi_DestroyClient(int* errnum)
 
 	fxiDebug("*** BELLAREL THB WCF Destroy Client END ***\n");
 
-	return(oe(retstr));
+	return(StringToAnsi(retstr));
 }
 
 
@@ -1322,7 +1322,7 @@ internal static sbyte* fxi_UpdateGUI(int* errnum)
 	if (FXILibrary.fxiChannelOpen == false) {
 		FXILibrary.fxiLastErrorMessage = "fxi_UpdateGUI - Channel Not Open";
 	    *errnum = -1;
-		return(oe(retstr));
+		return(StringToAnsi(retstr));
 	}
 
 	try {
@@ -1345,7 +1345,7 @@ internal static sbyte* fxi_UpdateGUI(int* errnum)
 
 
 	FXILibrary.fxiLastErrorMessage = retstr;
-	return(oe(retstr));
+	return(StringToAnsi(retstr));
 }
 
 /// <summary>
@@ -1460,7 +1460,7 @@ internal static int fxi_SetAccountUserName(sbyte* username)
 	}
 
 	try {
-		uname = of(username);
+		uname = AnsiToString(username);
 
 		fxiDebug("*** fxi_SetAccountUserName = " + uname + " ***\n");
 
@@ -1559,24 +1559,24 @@ internal static int	fxi_SetAccountInformation(	double balance,
 	try {
 
 		FXILibrary.fxiClient.SetAccountInformation(	balance,
-														of(company),
+														AnsiToString(company),
 														credit,
-														of(currency),
+														AnsiToString(currency),
 														isdemo,
 														equity,
 														freemargin,
 														freemarginmode,
 														leverage,
 														margin,
-														of(name),
+														AnsiToString(name),
 														number,
 														profit,
-														of(server),
+														AnsiToString(server),
 														stopoutlevel,
 														stopoutmode,
-														of(terminalcompany),
-														of(terminalname),
-														of(terminalpath)
+														AnsiToString(terminalcompany),
+														AnsiToString(terminalname),
+														AnsiToString(terminalpath)
 													);
 		
 
@@ -1625,7 +1625,7 @@ internal static int fxi_AddSymbolList(sbyte* symbol)
 
 	try {
 
-		FXILibrary.fxiClient.AddSymbolList(of(symbol));
+		FXILibrary.fxiClient.AddSymbolList(AnsiToString(symbol));
 
 	} catch (CommunicationException e2) {
 		retval = -1;
@@ -1783,7 +1783,7 @@ internal static int fxi_SymbolInformation(		double ask,
 		FXILibrary.fxiClient.AddSymbolInformation(ask, atr, atrper, bid, digits, expiration, high, lotsize, lotstep, low,
 												  margin_freeze, margin_hedge, margin_initial, margin_maintain, margin_require,
 												  margincalcmode, maxlot, minlot, point, profitcalcmode, spread, starting,
-												  stoplevel, swaplong, swapshort, swaptype, of(symbol), ticksize, tickvalue,
+												  stoplevel, swaplong, swapshort, swaptype, AnsiToString(symbol), ticksize, tickvalue,
 												  time, timeframe, tradeallowed
 												);
 
@@ -1830,7 +1830,7 @@ internal static int fxi_SetCurrentSymbol(sbyte* symbol)
 
 	try {
 
-		FXILibrary.fxiClient.SetCurrentSymbol(of(symbol));
+		FXILibrary.fxiClient.SetCurrentSymbol(AnsiToString(symbol));
 
 	} catch (CommunicationException e2) {
 		retval = -1;
@@ -1935,7 +1935,7 @@ internal static bool fxi_OrderReadNew(	int ordernumber,
 			fxiDebug("*** fxi_OrderReadNew - Sent MT4 Order to Meta Trader Software ***");
 			fxiDebug("*** fxi_OrderReadNew - " + myorder.description + " ***");			
 
-			symbol->ptr = _strdup(oe(myorder.symbol));
+			symbol->ptr = _strdup(StringToAnsi(myorder.symbol));
 			*cmd = (int)myorder.ordertype;
 
 			*volume = myorder.volume;
@@ -1943,9 +1943,9 @@ internal static bool fxi_OrderReadNew(	int ordernumber,
 			*slippage = myorder.slippage;
 			*stoploss = myorder.stoploss;
 			*takeprofit = myorder.takeprofit;
-			comment->ptr = _strdup(oe(myorder.comment));
+			comment->ptr = _strdup(StringToAnsi(myorder.comment));
 			*magic = myorder.magicnumber;
-			expiration->ptr = _strdup(oe(myorder.expirationdate));
+			expiration->ptr = _strdup(StringToAnsi(myorder.expirationdate));
 			if (myorder.relative_tp == true) {
 				*reltp = true;
 			} else {
@@ -2088,7 +2088,7 @@ internal static void fxi_AddOrder(	int orderticket,
 
 		myorder.ask = ask;
 		myorder.bid = bid;
-		myorder.comment = of(comment);
+		myorder.comment = AnsiToString(comment);
 		myorder.commission = commission;
 		myorder.digits = digits;
 		myorder.entryprice = entryprice;		
@@ -2105,7 +2105,7 @@ internal static void fxi_AddOrder(	int orderticket,
 		myorder.profit = profit;
 		myorder.stoploss = sl;
 		myorder.swap = swap;
-		myorder.symbol = of(sym);
+		myorder.symbol = AnsiToString(sym);
 		myorder.takeprofit = tp;
 		myorder.ticketnumber = orderticket;
 		myorder.tickvalue = tickval;
@@ -2204,7 +2204,7 @@ internal static void fxi_AddHistory(	int orderticket,
 	try {
 		mytrade =  new TraderHelperBasic.MT4Position();
 		mytrade.ticketnumber = orderticket;
-		mytrade.symbol = of(sym);
+		mytrade.symbol = AnsiToString(sym);
 		mytrade.ordertype = (TraderHelperBasic.MT4_OrderType)type;
 		mytrade.volume = lots;
 		mytrade.entryprice = entryprice;
@@ -2212,9 +2212,9 @@ internal static void fxi_AddHistory(	int orderticket,
 		mytrade.stoploss = sl;
 		mytrade.takeprofit = tp;
 		mytrade.profit = profit;
-		mytrade.timeentered = of(enterdate);
+		mytrade.timeentered = AnsiToString(enterdate);
 		mytrade.l_timeentered = uienterdate;
-		mytrade.timeexited = of(exitdate);
+		mytrade.timeexited = AnsiToString(exitdate);
 		mytrade.l_timeexited = uiexitdate;
 		mytrade.timeentered = mytrade.timeentered.Replace('.', '/');
 		mytrade.timeexited = mytrade.timeexited.Replace('.', '/');
@@ -2717,7 +2717,7 @@ fxi_SendMT4Time(sbyte* time)
 	}
 
 	try {
-		FXILibrary.fxiClient.fxi_SetMT4TimeDate(of(time));
+		FXILibrary.fxiClient.fxi_SetMT4TimeDate(AnsiToString(time));
 
 	} catch (CommunicationException e2) {
 		retval = -1;
@@ -2750,7 +2750,7 @@ internal static double fxi_GetQuote(sbyte* currencypair)
 	System.Net.WebClient  mwc = null;
 	String[]		 mystr = null;
 
-	symbol = of(currencypair);
+	symbol = AnsiToString(currencypair);
 	s_url = "";
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"&f=sl1";
 	retvalue = 0;
@@ -2793,7 +2793,7 @@ internal static double fxi_GetCurrencyQuote(sbyte* currencypair)
 	String[]					mystr = null;
 
 
-	symbol = of(currencypair);
+	symbol = AnsiToString(currencypair);
 	s_url = "";
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"=X&f=sl1";
 	retvalue = 0;
@@ -2945,7 +2945,7 @@ internal static int fxi_SendRemoteOrder(sbyte* symbol, int ordertype, double ent
 
 		fxiDebug("*** fxi_SendRemoteOrder: "+ordertype+" , "+ep.ToString());
 		
-		FXILibrary.fxiClient.fxi_ConfigureRemoteOrder(	of(symbol),
+		FXILibrary.fxiClient.fxi_ConfigureRemoteOrder(	AnsiToString(symbol),
 															ordertype,
 															entryprice,
 															lots
@@ -2982,6 +2982,6 @@ fxi_TestTraderHelperServer(int* errnum)
 
 	localgcnew = null;
 
-	return(oe(retstr));
+	return(StringToAnsi(retstr));
 }
 }
