@@ -265,7 +265,7 @@ internal static void fxiDeinitializeLibrary()
 			/* Destroy License File */
 			if (FXILibrary.fxiLicense != null)
 			{
-				IDisposable license = (object)FXILibrary.fxiLicense as IDisposable;
+				IDisposable license = FXILibrary.fxiLicense as IDisposable;
 				if (license != null) {
 					license.Dispose();
 				}
@@ -783,7 +783,7 @@ internal static void fxi_SendTradeHistory()
 	}
 
 	FXILibrary.fxiTradeTable.Clear();
-	IDisposable tradeTable = (object)FXILibrary.fxiTradeTable as IDisposable;
+	IDisposable tradeTable = FXILibrary.fxiTradeTable as IDisposable;
 	if (tradeTable != null) {
 		tradeTable.Dispose();
 	}
@@ -2358,10 +2358,10 @@ fxi_OrderModify(int* ticketnumbers, double* price, double* stoploss, double* tak
 				fxiDebug("*** fxi_OrderModify - INVALID TICKET NUMBER ***\n");
 
 				*(ticketnumbers+ncount) = 0;
-				*(price+ncount) = (double)0;
-				*(stoploss+ncount) = (double)0;
-				*(takeprofit+ncount) = (double)0;
-				*(playsound+ncount) = (int)2;				// No sound - but there was a modify
+				*(price+ncount) = 0;
+				*(stoploss+ncount) = 0;
+				*(takeprofit+ncount) = 0;
+				*(playsound+ncount) = 2;				// No sound - but there was a modify
 			}
 			ncount++;
 		}
