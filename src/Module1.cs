@@ -83,7 +83,6 @@ internal static double fxiSMA(RateInfo* Rates, int MaximumRecords, int MAShift, 
 {
 	int		a, i;
 	double	result = 0;
-	double	result2;
 	double	v1;
 
 	// Do some testing
@@ -99,8 +98,7 @@ internal static double fxiSMA(RateInfo* Rates, int MaximumRecords, int MAShift, 
 
 		result = result + v1;
 	}
-	result2 = result/Period;
-	return(result2);
+	return(result/Period);
 }
 
 /// <summary>
@@ -113,7 +111,7 @@ internal static double fxiSMA(RateInfo* Rates, int MaximumRecords, int MAShift, 
 internal static double fxiEMA(RateInfo* Rates, int MaximumRecords, int MAShift, double LastVal, int Period, int pricetype, int invert)
 {
 	int		a;
-	double	result, weight, result2;
+	double	result, weight;
 
 	// Do some testing
 	if(Period+MAShift >= MaximumRecords)
@@ -126,9 +124,8 @@ internal static double fxiEMA(RateInfo* Rates, int MaximumRecords, int MAShift, 
 	double v1 = GetPrice(Rates[a].high,Rates[ a].low, Rates[a].open, Rates[a].close, pricetype, invert);
 
 	result = weight*v1 + (1-weight)*LastVal;
-	result2 = result;
 
-	return(result2);
+	return(result);
 }
 
 /// <summary>
@@ -179,7 +176,7 @@ internal static double fxiMomentum(RateInfo* Rates, int MaximumRecords, int MASh
 internal static double fxiFIRFilter(RateInfo* Rates, int MaximumRecords, int MAShift, double* Coeff, int FIRLen, int pricetype, int invert)
 {
 	int	a;
-	double	sum=0,result;
+	double	sum=0;
 	double	lv;
 
 
@@ -197,8 +194,7 @@ internal static double fxiFIRFilter(RateInfo* Rates, int MaximumRecords, int MAS
 		lv = Coeff[a]* GetPrice(Rates + sh, pricetype, invert);
 		sum += lv;
 	}
-	result = sum;
-	return(result);
+	return(sum);
 }
 
 internal static int fxi_SimpleTest(int A, int B)
@@ -802,13 +798,10 @@ internal static int  fxi_IsUserOEM()
 internal static sbyte* fxiGetAppDirectory()
 {
 	String		path;
-	sbyte		*buffer;
 
 	path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetAssembly(typeof(Module1)).CodeBase);
 	path = path.Replace("file:\\", "").Replace("file:", "");
-	buffer = StringToAnsi(path);
-
-	return(buffer);
+	return(StringToAnsi(path));
 }
 
 internal static double GetPrice(RateInfo* Rates, int pricetype, int invert)
@@ -951,9 +944,7 @@ internal static double GetPrice(double high, double low, double open, double clo
 
 internal static String UTF8toUTF16(sbyte* input)
 {
- 	String retstr;
-	retstr = Utf8ToString(input);
-	return(retstr);
+	return(Utf8ToString(input));
 }
 
 internal static double AdjustTPSLSize(double points, double pointsize, int digits)
@@ -994,15 +985,12 @@ internal static double AdjustPointSize(double pips, double pointsize, int digits
 
 internal static double CalculatePossibleProfit(double mPoints, double tickvalue, double numlots)
 {
-  double tempval = tickvalue * numlots * mPoints;
-
-  return(tempval);
+  return(tickvalue * numlots * mPoints);
 }
 
 internal static double CalculatePossibleProfit(int dPlaces, double minpoint, double pips, double tickvalue, double numlots)
 {
-	double tempval = tickvalue * numlots * AdjustPointSize(pips, minpoint, dPlaces);
-  return(tempval);
+  return(tickvalue * numlots * AdjustPointSize(pips, minpoint, dPlaces));
 }
 
 /// <summary>
@@ -1013,8 +1001,6 @@ internal static sbyte* fxi_CreateClient(int* errnum)
 	String					retstr = null;
 	System.Configuration.Configuration mylibconfig = null;
 	String					path;
-	EndpointAddress		endpoint = null;
-	EndpointAddress		endpoint2 = null;
 	String					remoteaddress;
 	String					endpointaddress;
 	fxiAccountInfo			accountinfo = null;
@@ -1052,13 +1038,11 @@ internal static sbyte* fxi_CreateClient(int* errnum)
 				((IDisposable)FXILibrary.fxiClient).Dispose();			
 			}
 			fxiDebug("fxi_CreateClient - Allocating Dynamic memory (gcnew2) ...");
-			endpoint2 = new EndpointAddress(endpointaddress);
-			FXILibrary.fxiClient = new FXITraderHelperServerInterfaceContractClient("TraderHelperTCPServerEndpoint", endpoint2);
+			FXILibrary.fxiClient = new FXITraderHelperServerInterfaceContractClient("TraderHelperTCPServerEndpoint", new EndpointAddress(endpointaddress));
 			FXILibrary.fxiChannelOpen = false;
 		} else {
 			fxiDebug("fxi_CreateClient - Allocating Dynamic memory (gcnew3) ...");
-			endpoint = new EndpointAddress(endpointaddress);
-			FXILibrary.fxiClient = new FXITraderHelperServerInterfaceContractClient("TraderHelperTCPServerEndpoint", endpoint);
+			FXILibrary.fxiClient = new FXITraderHelperServerInterfaceContractClient("TraderHelperTCPServerEndpoint", new EndpointAddress(endpointaddress));
 			FXILibrary.fxiChannelOpen = false;
 		} 
 	
@@ -1132,9 +1116,6 @@ internal static void fxi_StartProcess(sbyte* process, sbyte* args)
 /// </summary>
 internal static int fxi_isProcessLoaded(int iDebugMode)
 {
-	bool readystate = true;
-	int	retval;
-
 	fxiDebug("fxi_isProcessLoaded");
 	if (iDebugMode == 1) {
 		return(1);	// Process is ready
@@ -1150,7 +1131,7 @@ internal static int fxi_isProcessLoaded(int iDebugMode)
 		if (FXILibrary.fxiClientProcess != null && FXILibrary.fxiClientProcess.HasExited == false)
 		{
 			FXILibrary.fxiClientProcess.Refresh();
-			if (FXILibrary.fxiClientProcess.WaitForInputIdle(100) == readystate) {
+			if (FXILibrary.fxiClientProcess.WaitForInputIdle(100) == true) {
 				fxiDebug("fxi_isProcessLoaded - PROCESS IS IDLE");
 				return(1);	// Process is ready
 			} else {
@@ -1166,7 +1147,7 @@ internal static int fxi_isProcessLoaded(int iDebugMode)
 			return(-1);	// Process HAS EXITED
 		}
 
-		if (FXILibrary.fxiClientProcess.HasExited == readystate) {		
+		if (FXILibrary.fxiClientProcess.HasExited == true) {		
 				fxiDebug("fxi_isProcessLoaded - PROCESS HAS EXITED");
 				return(-1);	// Process HAS EXITED
 		}
@@ -1181,10 +1162,7 @@ internal static int fxi_isProcessLoaded(int iDebugMode)
 		fxiDebug("fxi_isProcessLoaded Error - " + e.Message);
 	}
 
-	retval = 0;
-
-
-	return(retval);
+	return(0);
 }
 
 /// <summary>
@@ -1192,12 +1170,10 @@ internal static int fxi_isProcessLoaded(int iDebugMode)
 /// </summary>
 internal static void fxi_StopProcess()
 {
-	bool exitedstate = true;
-
 	fxiDebug("fxi_StopProcess");
 	try {
 		if (FXILibrary.fxiClientProcess != null) {
-			if (FXILibrary.fxiClientProcess.HasExited == exitedstate) {
+			if (FXILibrary.fxiClientProcess.HasExited == true) {
 				return;
 			}
 			FXILibrary.fxiClientProcess.CloseMainWindow();
@@ -2336,8 +2312,7 @@ fxi_OrderModify(int* ticketnumbers, double* price, double* stoploss, double* tak
 		mod = null;
 		for( int i=0; i<modarr.Length; i++ )
 		{
-			int icnt = modarr[i];
-			mod = FXILibrary.fxiClient.fxi_GetModifyPosition(icnt);
+			mod = FXILibrary.fxiClient.fxi_GetModifyPosition(modarr[i]);
 
 			if (mod != null) {
 				fxiDebug("*** fxi_OrderModify - Ticket Numer = " + mod.ticketnumber + " ***\n");
@@ -2553,8 +2528,7 @@ internal static int fxi_GetATRTimeFrame()
 	}
 
 	try {
-		int cnt =  FXILibrary.fxiClient.fxi_ReadATRTimeFrame();
-		return(cnt);
+		return(FXILibrary.fxiClient.fxi_ReadATRTimeFrame());
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
 		FXILibrary.fxiLastErrorMessage =  e2.Message;
@@ -2577,8 +2551,7 @@ internal static int fxi_GetATRPeriod()
 	}
 
 	try {
-		int cnt =  FXILibrary.fxiClient.fxi_ReadATRPeriod();
-		return(cnt);
+		return(FXILibrary.fxiClient.fxi_ReadATRPeriod());
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
 		FXILibrary.fxiLastErrorMessage =  e2.Message;
@@ -2601,8 +2574,7 @@ internal static int fxi_ReadPlaySoundState()
 	}
 
 	try {
-		int cnt =  FXILibrary.fxiClient.fxi_ReadPlaySoundState();
-		return(cnt);
+		return(FXILibrary.fxiClient.fxi_ReadPlaySoundState());
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
 		FXILibrary.fxiLastErrorMessage =  e2.Message;
@@ -2625,8 +2597,7 @@ internal static int fxi_ReadMarketOrderAlertsState()
 	}
 
 	try {
-		int cnt =  FXILibrary.fxiClient.fxi_ReadMarketOrderAlertsState();
-		return(cnt);
+		return(FXILibrary.fxiClient.fxi_ReadMarketOrderAlertsState());
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
 		FXILibrary.fxiLastErrorMessage =  e2.Message;
@@ -2649,8 +2620,7 @@ internal static int fxi_ReadDrawTradeMarkersState()
 	}
 
 	try {
-		int cnt =  FXILibrary.fxiClient.fxi_ReadDrawTradeMarkersState();
-		return(cnt);
+		return(FXILibrary.fxiClient.fxi_ReadDrawTradeMarkersState());
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
 		FXILibrary.fxiLastErrorMessage =  e2.Message;
@@ -2666,8 +2636,6 @@ internal static int fxi_ReadDrawTradeMarkersState()
 
 internal static uint fxi_ReadDrawColor(int color)
 {
-	uint					number;
-
 	if (FXILibrary.fxiChannelOpen == false) {
 		FXILibrary.fxiLastErrorMessage = "fxi_ReadDrawColor - Channel Not Open";
 		fxiDebug("*** fxi_ReadDrawColor - ERROR: " + FXILibrary.fxiLastErrorMessage);
@@ -2681,11 +2649,7 @@ internal static uint fxi_ReadDrawColor(int color)
 
 		retval &= 0x00FFFFFF;		// get rid of lost bits (transparency bits);
 
-		number =  0;
-		number = ((retval & 0xFF) << 16) | (retval & 0x00FF00) | (retval & 0xFF0000) >> 16;
-		retval = number;
-
-		return(retval);
+		return(((retval & 0xFF) << 16) | (retval & 0x00FF00) | (retval & 0xFF0000) >> 16);
 
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
@@ -2751,7 +2715,6 @@ internal static double fxi_GetQuote(sbyte* currencypair)
 	String[]		 mystr = null;
 
 	symbol = AnsiToString(currencypair);
-	s_url = "";
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"&f=sl1";
 	retvalue = 0;
 
@@ -2794,7 +2757,6 @@ internal static double fxi_GetCurrencyQuote(sbyte* currencypair)
 
 
 	symbol = AnsiToString(currencypair);
-	s_url = "";
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"=X&f=sl1";
 	retvalue = 0;
 
@@ -2940,10 +2902,7 @@ internal static int fxi_SendRemoteOrder(sbyte* symbol, int ordertype, double ent
 	}
 
 	try {
-		double		ep;
-		ep = entryprice;
-
-		fxiDebug("*** fxi_SendRemoteOrder: "+ordertype+" , "+ep.ToString());
+		fxiDebug("*** fxi_SendRemoteOrder: "+ordertype+" , "+entryprice.ToString());
 		
 		FXILibrary.fxiClient.fxi_ConfigureRemoteOrder(	AnsiToString(symbol),
 															ordertype,
@@ -2973,14 +2932,11 @@ internal static sbyte*
 fxi_TestTraderHelperServer(int* errnum)
 {
 	String					retstr = null;
-	FXITraderHelperServerInterfaceContractClient		localgcnew = null;
 
 	fxiDebug("*** BELLAREL THB Windows Communication Foundation Client Test Platform START ***\n");
 
 	retstr = "No Error";
 	*errnum = 0;
-
-	localgcnew = null;
 
 	return(StringToAnsi(retstr));
 }
