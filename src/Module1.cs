@@ -2392,7 +2392,7 @@ internal static void fxi_ModifyOrdersComplete()
 
 internal static int fxi_GetOrderClose()
 {
-	int					rconsult = 0;
+	int					numorders = 0;
 
 	if (FXILibrary.fxiChannelOpen == false) {
 		FXILibrary.fxiLastErrorMessage = "fxi_GetOrderClose - Channel Not Open";
@@ -2401,7 +2401,7 @@ internal static int fxi_GetOrderClose()
 	}
 
 	try {
-		rconsult = FXILibrary.fxiClient.fxi_GetNumCloseOrders();
+		numorders = FXILibrary.fxiClient.fxi_GetNumCloseOrders();
 
 	} catch (CommunicationException e2) {
 		FXILibrary.fxiChannelOpen = false;
@@ -2415,7 +2415,7 @@ internal static int fxi_GetOrderClose()
 		return(0);
 
 	}
-	return rconsult;
+	return numorders;
 	
 }
 
@@ -2709,8 +2709,8 @@ internal static double fxi_GetQuote(sbyte* currencypair)
 	System.IO.Stream				mystream = null;
 	System.IO.StreamReader		myreader = null;
 	double			retvalue = 0;
-	String			strArray = ",";
-	char[]			waCharArray = null;
+	String			separator = ",";
+	char[]			separators = null;
 	System.Net.WebClient  mwc = null;
 	String[]		 mystr = null;
 
@@ -2718,7 +2718,7 @@ internal static double fxi_GetQuote(sbyte* currencypair)
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"&f=sl1";
 	retvalue = 0;
 
-	waCharArray = strArray.ToCharArray();
+	separators = separator.ToCharArray();
 
 	mystr = null;
 	try {
@@ -2727,7 +2727,7 @@ internal static double fxi_GetQuote(sbyte* currencypair)
 		mystream = mwc.OpenRead(s_url);
 		myreader = new System.IO.StreamReader(mystream);
 		s_result = myreader.ReadToEnd();
-		mystr = s_result.Split(waCharArray, 2);
+		mystr = s_result.Split(separators, 2);
 		retvalue = Double.Parse(mystr[1]);
 	 } catch (SystemException e) {
 		 fxiDebug("fxi_GetQuote("+symbol+") - ERROR - "+e.Message);
@@ -2750,8 +2750,8 @@ internal static double fxi_GetCurrencyQuote(sbyte* currencypair)
 	System.IO.Stream				mystream = null;
 	System.IO.StreamReader		myreader = null;
 	double			retvalue = 0;
-	String			strArray = ",";
-	char[]			waCharArray = null;
+	String			separator = ",";
+	char[]			separators = null;
 	System.Net.WebClient  mwc = null;
 	String[]					mystr = null;
 
@@ -2760,7 +2760,7 @@ internal static double fxi_GetCurrencyQuote(sbyte* currencypair)
 	s_url = "http://download.finance.yahoo.com/d/quotes.xml?s="+symbol+"=X&f=sl1";
 	retvalue = 0;
 
-	waCharArray = strArray.ToCharArray();
+	separators = separator.ToCharArray();
 
 	mystr = null;
 	try {
@@ -2769,7 +2769,7 @@ internal static double fxi_GetCurrencyQuote(sbyte* currencypair)
 		mystream = mwc.OpenRead(s_url);
 		myreader = new System.IO.StreamReader(mystream);
 		s_result = myreader.ReadToEnd();
-		mystr = s_result.Split(waCharArray, 2);
+		mystr = s_result.Split(separators, 2);
 		retvalue = Double.Parse(mystr[1]);
 	 } catch (SystemException e) {
 		 fxiDebug("fxi_GetQuote("+symbol+") - ERROR - "+e.Message);
